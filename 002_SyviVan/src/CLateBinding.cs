@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using LotusNotesAPI;
 using System.Windows.Forms;
 
 namespace SyviVan

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using CALLABEX.RMS.Plugin;
-using CALLABEX.RMS.Plugin.Scheduling;
+using AMX.RMS.Plugin;
+using AMX.RMS.Plugin.Scheduling;
 
 namespace SyviVan
 {

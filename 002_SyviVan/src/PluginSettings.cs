@@ -15,7 +15,7 @@ namespace SyviVan
 		private bool				blackoutEnabled = false;
 		private DateTime			blackoutStartTime = new DateTime();
 		private DateTime			blackoutEndTime = new DateTime();
-		private NotificationMethod	notificationMethod;
+		private enumNotificationMethod	notificationMethod;
 		private RMSPluginHost		pluginHost = null;
         private string              mailboxRoot = string.Empty;
         private string              dateTimeFormat = string.Empty;
@@ -86,7 +86,7 @@ namespace SyviVan
 				this.blackoutEndTime = value;
 			}
 		}
-		public NotificationMethod NotificationMethod
+		public enumNotificationMethod NotificationMethod
 		{
 			get
 			{
@@ -204,16 +204,16 @@ namespace SyviVan
 
 				// The default is 2. A value that is not a number throws and skips the rest of this
 				// method.
-				this.notificationMethod = (NotificationMethod)int.Parse(this.pluginHost.LoadSetting(NOTIFICATION_METHOD, "2"));
+				this.notificationMethod = (enumNotificationMethod)int.Parse(this.pluginHost.LoadSetting(NOTIFICATION_METHOD, "2"));
                 switch (notificationMethod)
                 {
-                    case NotificationMethod.Notes:
+                    case enumNotificationMethod.notificationNOTES:
                         this.pluginHost.DebugPost(AMX.RMS.Plugin.RMSDebugMessageType.Message, LOG_PREFIX + " (INIT) Notification Method=NOTES");
                         break;
-                    case NotificationMethod.SMTP:
+                    case enumNotificationMethod.notificationSMTP:
                         this.pluginHost.DebugPost(AMX.RMS.Plugin.RMSDebugMessageType.Message, LOG_PREFIX + " (INIT) Notification Method=SMTP");
                         break;
-                    case NotificationMethod.None:
+                    case enumNotificationMethod.notificationNONE:
                         this.pluginHost.DebugPost(AMX.RMS.Plugin.RMSDebugMessageType.Message, LOG_PREFIX + " (INIT) Notification Method=NONE");
                         break;
                 }

@@ -1,10 +1,6 @@
-using CALLABEX.RMS.Plugin;
-using CALLABEX.RMS.Plugin.Scheduling;
+using AMX.RMS.Plugin;
+using AMX.RMS.Plugin.Scheduling;
 using CPluginTools;
-using com.auditlink.util.notes;
-using com.auditlink.util.log;
-using NotesExtensions.Constants;
-using NotesExtensions.Objects;
 
 namespace SyviVan
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CALLABEX.RMS.Plugin.Scheduling;
-using CALLABEX.RMS.Plugin;
+using AMX.RMS.Plugin.Scheduling;
+using AMX.RMS.Plugin;
 using System.Windows.Forms;
 
 namespace SyviVan
@@ -308,6 +308,7 @@ namespace SyviVan
                 sourceServer.ResourceDatabasePath = pluginSettings.Mapping.ResourceDB;
 
                 AppointmentShallow appt = new AppointmentShallow();
+                appt.Subject = rmsAppointment.txtSubject;
                 appt.StartTime = rmsAppointment.utcStartTime.ToLocalTime();
                 appt.EndTime = rmsAppointment.utcEndTime.ToLocalTime();
 
@@ -612,7 +613,7 @@ namespace SyviVan
                 // view path, and each path has its own deletion logic below.
                 if (this.pluginSettings.Mapping.DocumentSelectionMethod == 0)
                 {
-                    bResult = notesServer.processAppointmentsByFormula(pluginSettings.Mapping, ref noteItemInfo, ref dictInvites, ref nCountInvite, ref bReachedCountInvite, ref notesCanceledAppointmentIDs, false);
+                    bResult = notesServer.processAppointmentsByFormula(pluginSettings.Mapping, ref noteItemInfo, ref dictInvites, out nCountInvite, ref bReachedCountInvite, ref notesCanceledAppointmentIDs, false);
                 }
                 else // Mapping.DocumentSelectionMethod == 1
                 {
@@ -690,10 +691,10 @@ namespace SyviVan
                             //Method == ByView
                             List<string> appts = new List<string>();
                             
-                            // In view mode, deletions are found by comparing the room against the
-                            // meetings gathered by processAppointmentsByView, so dictMeetings must
-                            // come from that same call.
-                            bResult = notesServer.getDeletedAppointmentsForRoom(pluginSettings.Mapping, ref noteItemInfo, ref appts, ref dictMeetings);
+                            // In view mode, deletions come from the deleted reservations view; a
+                            // booking that processAppointmentsByView just handled (dictInvites, from
+                            // that same call) is not deleted.
+                            bResult = notesServer.getDeletedAppointmentsForRoom(pluginSettings.Mapping, ref noteItemInfo, ref appts, ref dictInvites);
                             if (bResult && appts != null && appts.Count > 0)
                             {
                                 foreach (string apptId in appts)

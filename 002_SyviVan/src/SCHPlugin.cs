@@ -1,13 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using CALLABEX.RMS.Plugin;
-using CALLABEX.RMS.Plugin.Name;
-using CALLABEX.RMS.Plugin.Scheduling;
-using CALLABEX.RMS.Plugin.Scheduling.Forms;
+using AMX.RMS.Plugin;
+using AMX.RMS.Plugin.Scheduling;
+using AMX.RMS.Plugin.Scheduling.Forms;
 using CPluginTools;
-using NotesExtensions.Constants;
-using NotesExtensions.Objects;
 using System.Windows.Forms;
 
 namespace SyviVan
@@ -472,12 +469,12 @@ namespace SyviVan
 
                 //  Don't send the message if configured
                 //  not to
-                if (pluginSettings.NotificationMethod == NotificationMethod.SCMDontSendNotification)
+                if (pluginSettings.NotificationMethod == enumNotificationMethod.notificationNONE)
                 {
                     errorDescription = "(NOTF) Do Not Send Appointment Notifications";
                 }
                 //  If desired, send the message via SMTP
-                else if (pluginSettings.NotificationMethod == NotificationMethod.SCMSendNotificationSMTP &&
+                else if (pluginSettings.NotificationMethod == enumNotificationMethod.notificationSMTP &&
                     !string.IsNullOrEmpty(RMSappt.txtOrganizerAddress))
                 {
                     log(RMSDebugMessageType.MESSAGE_INFORMATION,

@@ -22,8 +22,8 @@ namespace Domino
         /// themselves before iterating.
         /// </summary>
         object Views { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743847)] get; }
-        object LastFTIndexed { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743830)] get; }
-        object LastModified { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743831)] get; }
+        dynamic LastFTIndexed { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743830)] get; }
+        dynamic LastModified { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743831)] get; }
         bool IsFTIndexed { [DispId(1610743825)] get; }
         /// <summary>
         /// Each DispId is the dispatch number fixed by the type library; renaming a member here is

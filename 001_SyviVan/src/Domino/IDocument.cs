@@ -18,9 +18,9 @@ namespace Domino
         /// DispId 0 makes UniversalID the default member, matching DefaultMember.
         /// </summary>
         string UniversalID { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0)] get; [param: In] [param: MarshalAs(UnmanagedType.BStr)] [DispId(0)] set; }
-        object Items { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743827)] get; }
-        object Created { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743810)] get; }
-        object LastModified { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743830)] get; }
+        dynamic Items { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743827)] get; }
+        dynamic Created { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743810)] get; }
+        dynamic LastModified { [return: MarshalAs(UnmanagedType.Struct)] [DispId(1610743830)] get; }
         bool IsDeleted { [DispId(1610743820)] get; }
         /// <summary>
         /// AppendItemValue adds another item with the same name, while ReplaceItemValue overwrites;
@@ -37,7 +37,7 @@ namespace Domino
         /// </summary>
         [DispId(1610743858)]
         [return: MarshalAs(UnmanagedType.Struct)]
-        object GetItemValue([MarshalAs(UnmanagedType.BStr)] [In] string pName);
+        dynamic GetItemValue([MarshalAs(UnmanagedType.BStr)] [In] string pName);
         [DispId(1610743859)]
         bool HasItem([MarshalAs(UnmanagedType.BStr)] [In] string pName);
         [DispId(1610743866)]

@@ -419,7 +419,7 @@ namespace SyviVan
           // case.
           if (!itemInfo.EndTime.Day.Equals(itemInfo.StartTime.Day))
           {
-            selectionFormula = mapping.ResourceApptConflictSearchFormula;
+            selectionFormula = mapping.ResourceConflictDifferentDayFormula;
             selectionFormula = selectionFormula.Replace("%%EndDate%%", sEndDate);
           }
           else
@@ -1643,7 +1643,7 @@ namespace SyviVan
           while (doc != null)
           {
             AppointmentShallow appt = new AppointmentShallow(doc, mapping, true);
-            appt.OrganizerAddress = this.getOrganizerAddress(appt.OrganizerAddress, NameDatabasePath, appt.Organizer, mapping);
+            appt.OrganizerInternetAddress = this.getOrganizerAddress(appt.OrganizerAddress, NameDatabasePath, appt.Organizer, mapping);
 
             if(extendedDebug)
             {
