@@ -15,7 +15,7 @@ namespace Domino
     {
         private static XDocument data;
         private static string loadedPath;
-        private static DateTime loadedStamp;
+        private static string loadedStamp;
 
         /// <summary>The data file's root, read again whenever the file changed since it was read or written.</summary>
         public static XElement Load()
@@ -25,11 +25,11 @@ namespace Domino
             {
                 throw new COMException("Notes client is not installed: DOMINO_DATA names no data file.");
             }
-            if (data == null || path != loadedPath || File.GetLastWriteTimeUtc(path) != loadedStamp)
+            if (data == null || path != loadedPath || Stamp(path) != loadedStamp)
             {
                 data = XDocument.Load(path);
                 loadedPath = path;
-                loadedStamp = File.GetLastWriteTimeUtc(path);
+                loadedStamp = Stamp(path);
             }
             return data.Root;
         }
@@ -38,7 +38,13 @@ namespace Domino
         public static void Save(XDocument document)
         {
             document.Save(loadedPath);
-            loadedStamp = File.GetLastWriteTimeUtc(loadedPath);
+            loadedStamp = Stamp(loadedPath);
+        }
+
+        private static string Stamp(string path)
+        {
+            FileInfo file = new FileInfo(path);
+            return file.LastWriteTimeUtc.Ticks + "/" + file.Length;
         }
 
         public static DateTime ParseTime(string text)
