@@ -44,6 +44,29 @@ namespace SyviVan.Tests
         }
 
         [Fact]
+        public void TheConfigurationWindowConnectsAndSavesTheSettings()
+        {
+            Domino.Write(Domino.Reservation("A1", "2030-01-15T09:00:00", "2030-01-15T10:00:00", "Planning"));
+            Rig rig = new Rig();
+            using (GlobalConfigurationDialog dialog = new GlobalConfigurationDialog(new RMSPluginHost(rig.Host), rig.Plugin))
+            {
+                dialog.Show();
+                Assert.Equal(Domino.SERVER, Control<TextBox>(dialog, "txtServer").Text);
+                Control<Button>(dialog, "btnConnect").PerformClick();
+                Assert.Equal("Connected to Lotus Domino Server successfully.", Control<Label>(dialog, "lblStatus").Text);
+                Assert.Equal("Jane Doe", Control<TextBox>(dialog, "txtUserName").Text);
+                Assert.Equal("($Reservations)", ((NotesItemInfo)Control<ComboBox>(dialog, "comboViews").SelectedItem).Name);
+                Control<CheckBox>(dialog, "chkBlackout").Checked = true;
+                Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            Assert.Equal("true", rig.Host.Settings["BlackoutEnabled"]);
+            Assert.Equal("secret", rig.Host.Settings["Password"]);
+            Assert.Equal("($Reservations)", rig.Host.Settings["MappingDatabaseView"]);
+            Assert.Equal("1", rig.Host.Settings["DocumentSelectionMethod"]);
+            Assert.Equal("resource.nsf", rig.Host.Settings["ResourceDB"]);
+        }
+
+        [Fact]
         public void TheMappingWindowOffersTheDocumentItems()
         {
             Domino.Write(Domino.Reservation("A1", "2030-01-15T09:00:00", "2030-01-15T10:00:00", "Planning"));
