@@ -35,8 +35,9 @@ namespace SyviVan.Tests
         public void TheBlackoutWindowStopsTrollsAndBookings(int startMinutes, int endMinutes, bool blackout)
         {
             Domino.Write("");
+            DateTime now = DateTime.Now;
             Rig rig = new Rig(1, "BlackoutEnabled", "true",
-                "BlackoutStart", DateTime.Now.AddMinutes(startMinutes).ToLongTimeString(), "BlackoutEnd ", DateTime.Now.AddMinutes(endMinutes).ToLongTimeString());
+                "BlackoutStart", now.AddMinutes(startMinutes).ToLongTimeString(), "BlackoutEnd ", now.AddMinutes(endMinutes).ToLongTimeString());
             RMSAppointment booking;
             Assert.Equal(!blackout, rig.Plugin.BeginTrollingProcess());
             Assert.Equal(!blackout, rig.Add("2030-01-15T09:00:00", "2030-01-15T10:00:00", "Booking", out booking));
