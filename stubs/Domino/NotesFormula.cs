@@ -52,8 +52,7 @@ namespace Domino
         {
             try
             {
-                object[] result = formula(document);
-                return result.Length > 0 && result[0] is double && (double)result[0] != 0;
+                return IsTrue(formula(document));
             }
             catch (Exception e) when (e is FormatException || e is InvalidCastException)
             {

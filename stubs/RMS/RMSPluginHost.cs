@@ -100,9 +100,10 @@ namespace AMX.RMS.Plugin
             string[] parts = appointmentId.Split(',');
             bool occurrence = parts.Length == 3 && parts[0] == DELETED_OCCURRENCE;
             string id = occurrence ? parts[1] : appointmentId;
+            long ticks = occurrence ? long.Parse(parts[2]) : 0;
             var removed = host.AppointmentsOf(roomId)
                 .Where(a => (a.idSCHAppointmentID == id || a.txtSCHAuxillary3 == id)
-                    && (!occurrence || a.utcStartTime.Ticks == long.Parse(parts[2])))
+                    && (!occurrence || a.utcStartTime.Ticks == ticks))
                 .ToList();
             removed.ForEach(a => host.Appointments.Remove(a.HostObject));
             return removed.Count > 0;
