@@ -77,6 +77,7 @@ namespace SyviVan.Tests
             });
             Assert.True(rig.Troll(), rig.Plugin.ErrorDescription);
             Assert.Equal(new[] { "Planning, moved" }, rig.Appointments.Select(a => a.txtSubject));
+            Assert.Equal("CN=Ann Lee; CN=Bob Ray", rig.Appointments[0].memAttending);
         }
 
         [Fact]

@@ -440,8 +440,8 @@ namespace SyviVan
                     rmsAppointment.txtOrganizerName = appt.Organizer;
                     rmsAppointment.txtOrganizerAddress = appt.OrganizerInternetAddress;
                     // Joins attendees with "; " and adds no separator after the last one. Example:
-                    // A, B, C becomes "A; B; C". The text is appended to any existing memAttending
-                    // rather than replacing it.
+                    // A, B, C becomes "A; B; C". It replaces any list the booking held before.
+                    rmsAppointment.memAttending = "";
                     for (int j = 0; appt.Attendees != null && j < appt.Attendees.Count; j++)
                     {
                         rmsAppointment.memAttending += appt.Attendees[j] + (j != appt.Attendees.Count - 1 ? "; " : "");
