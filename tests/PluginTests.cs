@@ -41,6 +41,8 @@ namespace SyviVan.Tests
             Rig rig = new Rig();
             Assert.True(rig.Plugin.Register());
             Assert.True(rig.Plugin.Registered());
+            Registry.LocalMachine.CreateSubKey("SOFTWARE\\Lotus\\Notes").SetValue("Version", "10");
+            Assert.True(new LotusNotesAPI().NotesInstalled("SOFTWARE\\Lotus\\Notes", "Version", "9"));
         }
 
         [Theory]

@@ -125,6 +125,18 @@ namespace SyviVan.Tests
         }
 
         [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void AReservationThatCannotBeReadFailsTheTroll(int selectionMethod)
+        {
+            Domino.Write(Domino.Reservation("T1", "2030-01-15T09:00:00", "2030-01-15T10:00:00", "No start time")
+                .Replace(Domino.Item("StartDateTime", "2030-01-15T09:00:00", "datetime"), ""));
+            Rig rig = new Rig(selectionMethod);
+            Assert.False(rig.Troll());
+            Assert.Empty(rig.Appointments);
+        }
+
+        [Theory]
         [InlineData(Domino.ROOM1, "250", false)]
         [InlineData("CN=Room2/O=Acme", "250", true)]
         [InlineData("CN=Room2/O=Acme", "0", false)]

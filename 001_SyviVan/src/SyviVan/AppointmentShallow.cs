@@ -7,7 +7,7 @@ namespace SyviVan
 {
     /// <summary>
     /// Lightweight summary of a calendar entry. Every field keeps its initializer when the document
-    /// is null, when only identifiers are read, or when reading stops at an exception.
+    /// is null or when only identifiers are read.
     /// </summary>
     public class AppointmentShallow
     {
@@ -37,8 +37,7 @@ namespace SyviVan
         }
         /// <summary>
         /// With newModifiedAppointment false, only GUID and AppointmentID are filled. Any exception
-        /// is logged and swallowed, so fields read before the failure keep their values and later
-        /// ones stay at their defaults.
+        /// is logged and passed on to the caller.
         /// </summary>
         public AppointmentShallow(NotesDocument doc, NotesMapping mapping, bool newModifiedAppointment=false)
         {
@@ -53,8 +52,8 @@ namespace SyviVan
                 if (!String.IsNullOrEmpty(mapping.ApptUNIDColumn))
                 {
                     // GetItemValue is dynamic, so indexing [0] assumes the item returns a
-                    // non-empty array. An empty or missing item throws into the catch below,
-                    // leaving the remaining fields unread.
+                    // non-empty array. An empty or missing item throws, and the catch below
+                    // passes the exception on.
                     appointmentID = doc.GetItemValue(mapping.ApptUNIDColumn)[0];
                     if (string.IsNullOrEmpty(appointmentID))
                     {
@@ -130,6 +129,7 @@ namespace SyviVan
             catch (Exception ex)
             {
                 log.Error("Exception in AppointmentShallow: " + ex.Message);
+                throw;
             }
         }
 

@@ -366,6 +366,11 @@ namespace SyviVan
         log.Error(errorDescription);
         val = string.Empty;
       }
+      finally
+      {
+        if (localKey != null)
+          localKey.Close();
+      }
       return val;
     }
 
@@ -644,8 +649,9 @@ namespace SyviVan
           string installedVersion = ReadRegistry(lotusKey, lotusValue);
           if (!string.IsNullOrEmpty(installedVersion))
           {
-            //if the version number is greater than minimumVersion, return true
-            valid = installedVersion.CompareTo(minimumVersion) >= 0;
+            //if the version number is greater than minimumVersion, return true; both are padded
+            //with leading zeros to one length so that, e.g., "10" is not taken as older than "9"
+            valid = installedVersion.PadLeft(minimumVersion.Length, '0').CompareTo(minimumVersion.PadLeft(installedVersion.Length, '0')) >= 0;
             if (!valid)
             {
               log.Debug("Lotus Notes Client installed on client machine Version=" + installedVersion);
@@ -2459,14 +2465,13 @@ namespace SyviVan
         return null;
       try
       {
-        if (obj.GetType().IsArray)
+        if (obj.GetType().IsArray || obj is System.DateTime)
         {
           dateTimes = new List<DateTime>();
 
-          Array dt = (System.Array)obj;
+          Array dt = obj as System.Array;
           System.DateTime dt_date;
-          // An array with no entries ends in the cast below.
-          if (null != dt && dt.Length > 0)     // is array
+          if (null != dt)     // is array
           {
             foreach (Object o in dt)
             {
