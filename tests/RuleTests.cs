@@ -82,6 +82,7 @@ namespace SyviVan.Tests
 
         [Theory]
         [InlineData("CN=Room1/O=Site", "Room1", "Site")]
+        [InlineData("CN=Room1/OU=Floor2/O=Site", "Room1/OU=Floor2", "Site")]
         [InlineData("Room1", "", "")]
         public void RoomSettingsSplitTheBusyName(string busyName, string resourceName, string site)
         {

@@ -264,9 +264,9 @@ namespace SyviVan
             try
             {
                 server.disconnect();
-                // colDatabases is null if no connect loaded a list, and then the exception is only
-                // logged. The status text and tab state after this line are skipped in that case.
-                colDatabases.Clear();
+                // colDatabases is null if no connect loaded a list.
+                if (colDatabases != null)
+                    colDatabases.Clear();
                 colDatabases = null;
                 refreshConnectionStatus();
                 lblStatus.Text = "Disconnect from Lotus Domino Server.";
@@ -512,7 +512,10 @@ namespace SyviVan
         private void form_ClosedEvent(object sender, FormClosedEventArgs e)
         {
             // This is raised after the form has already closed, so the values are not saved here.
-            // Settings are saved only through OK.
+            // Settings are saved only through OK. An open connection is closed however the window
+            // was closed.
+            if (server != null)
+                server.disconnect();
             Close();
         }
 
@@ -521,7 +524,7 @@ namespace SyviVan
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            // Cancel closes without saving, and any open connection is left as it is.
+            // Cancel closes without saving; form_ClosedEvent then closes any open connection.
             Close();
         }
         #endregion

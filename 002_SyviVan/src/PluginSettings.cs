@@ -189,10 +189,10 @@ namespace SyviVan
                 this.password = this.pluginHost.LoadSetting(PASSWORD, "", true);
 
                 Boolean.TryParse(this.pluginHost.LoadSetting(BLACKOUT_ENABLED, true.ToString()), out blackoutEnabled);
-				// If either stored time fails to parse, control jumps to the catch. The
-				// notification method and the column mappings are then left unloaded.
-				this.blackoutStartTime	= DateTime.Parse(this.pluginHost.LoadSetting(BLACKOUT_START_TIME, "11:00:00 PM"));
-				this.blackoutEndTime	= DateTime.Parse(this.pluginHost.LoadSetting(BLACKOUT_END_TIME, "5:00:00 AM"));
+				// A stored time that fails to parse becomes DateTime.MinValue (midnight), and the
+				// remaining settings are still loaded.
+				DateTime.TryParse(this.pluginHost.LoadSetting(BLACKOUT_START_TIME, "11:00:00 PM"), out this.blackoutStartTime);
+				DateTime.TryParse(this.pluginHost.LoadSetting(BLACKOUT_END_TIME, "5:00:00 AM"), out this.blackoutEndTime);
 
                 mailboxRoot = this.pluginHost.LoadSetting(MAILBOX_ROOT, MAILBOX_ROOT_VALUE);
                 if (!(string.IsNullOrEmpty(mailboxRoot)))

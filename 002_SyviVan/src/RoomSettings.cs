@@ -97,9 +97,10 @@ namespace SyviVan
                 busyName = GetValue(PluginCommon.ROOM_SETTING_BUSY_NAME, "");
 				if((busyName != null) && (busyName.Length > 0))
 				{
-					// For example, "CN=Room1/O=Site" has "/O" at 8. resourceName becomes
-					// "CN=Room1", then "Room1", and site becomes "Site".
-					int site_loc = busyName.IndexOf("/O");
+					// For example, "CN=Room1/O=Site" has "/O=" at 8. resourceName becomes
+					// "CN=Room1", then "Room1", and site becomes "Site". An "/OU=" before it is
+					// kept in resourceName.
+					int site_loc = busyName.IndexOf("/O=");
 					if(site_loc >= 0)
 					{
 						resourceName = busyName.Substring(0, site_loc);
@@ -115,8 +116,7 @@ namespace SyviVan
 							}
 						}
 
-						// The +3 skips "/O=". If "/O" is at the very end, Substring throws and the
-						// catch leaves the remaining fields unloaded.
+						// The +3 skips "/O=".
 						site = busyName.Substring(site_loc + 3);
 					}
 				}

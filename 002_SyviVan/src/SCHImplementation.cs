@@ -736,7 +736,7 @@ namespace SyviVan
                     errorDescription = "An address is required to send an email.";
                     return bResult;
                 }
-                if (!String.IsNullOrEmpty(appointment.txtOrganizerName) && String.IsNullOrEmpty(appointment.txtOrganizerAddress) 
+                if (!String.IsNullOrEmpty(appointment.txtOrganizerName) && !String.IsNullOrEmpty(appointment.txtOrganizerAddress) 
                     && appointment.txtOrganizerName == appointment.txtOrganizerAddress)
                 {
                     errorDescription = "Invalid organizer's internet address.";

@@ -348,8 +348,8 @@ namespace SyviVan
                         }
                 }
                     
-                // Login happens here and is paired with Logoff in EndTrollingProcess; Logoff runs
-                // only if EndTroll succeeds, so a failed EndTroll leaves the session logged in.
+                // Login happens here and is paired with Logoff in EndTrollingProcess, which logs off
+                // whether EndTroll succeeds or not.
                 if (schImplementation.Login())
                 {
                     log(RMSDebugMessageType.MESSAGE_INFORMATION, "(TROL) Begin Trolling: " + this.Name);
@@ -398,6 +398,7 @@ namespace SyviVan
                 {
                     errorDescription = schImplementation.ErrorDescription;
                     log(RMSDebugMessageType.MESSAGE_ERROR, "(TROL) End Trolling: EndTroll() Failed, " + errorDescription);
+                    schImplementation.Logoff();
                     return false;
                 }
             }
@@ -735,8 +736,8 @@ namespace SyviVan
         }
 
         /// <summary>
-        /// Any exception while loading leaves errorDescription set; pluginSettings may already have
-        /// been replaced with a partially loaded object.
+        /// Any exception while loading leaves errorDescription set and is passed on to the caller;
+        /// pluginSettings may already have been replaced with a partially loaded object.
         /// </summary>
         public void LoadPluginGlobalSettings()
         {
@@ -751,6 +752,7 @@ namespace SyviVan
             catch (System.Exception ex)
             {
                 errorDescription = ex.Message;
+                throw;
             }
         }
         #endregion
