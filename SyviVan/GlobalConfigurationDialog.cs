@@ -739,7 +739,7 @@ namespace SyviVan
             }
         }
 
-        private void comboDatabseForView_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboDatabaseForView_SelectedIndexChanged(object sender, EventArgs e)
         {
             loadViews();
         }

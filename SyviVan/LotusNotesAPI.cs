@@ -77,7 +77,7 @@ namespace SyviVan
     private NotesDatabase currentOpenedDB = null;
     private NotesDocumentCollection searchResultDocCol = null;
     private string m_LastKnownServer = string.Empty;
-    private string m_LaskKnownDatabase = string.Empty;
+    private string m_LastKnownDatabase = string.Empty;
 
     //For calendar, we need a internetaddress and mail server, mail file    
     private Dictionary<string, MailInfo> internetAddressMap = new Dictionary<string, MailInfo>();
@@ -1582,14 +1582,14 @@ namespace SyviVan
           return processed;
         }
         // The opened database is cached per server and path; changing either forces a reopen.
-        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LaskKnownDatabase)
+        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LastKnownDatabase)
         {
           this.currentOpenedDB = null;
         }
         if (this.currentOpenedDB == null)
         {
           m_LastKnownServer = this.serverAddress;
-          m_LaskKnownDatabase = itemInfo.Path;
+          m_LastKnownDatabase = itemInfo.Path;
           log.Debug("(TROL)::Opening Lotus Notes Database: [" + serverAddress + "::" + itemInfo.Path + "]");
           this.currentOpenedDB = openDatabase(itemInfo.Path, this.serverAddress);
         }
@@ -1726,7 +1726,7 @@ namespace SyviVan
               if (doc.LastModified >= itemInfo.LastModified)
               {
                 string lotusUNID = doc.UniversalID;
-                string appointmendID = "";
+                string appointmentID = "";
 
                 // With no UNID column mapped the ID stays empty, so such deletions are keyed by an
                 // empty string.
@@ -1734,17 +1734,17 @@ namespace SyviVan
                 {
                   //This is usually more accurate for webapps since the document itself can be brought up in a browser and the 
                   //ApptUNIDColumn contains that UNID of the document that is supposed to be opened
-                  appointmendID = doc.GetItemValue(mapping.ApptUNIDColumn)[0];
-                  if (string.IsNullOrEmpty(appointmendID))
+                  appointmentID = doc.GetItemValue(mapping.ApptUNIDColumn)[0];
+                  if (string.IsNullOrEmpty(appointmentID))
                   {
-                    appointmendID = lotusUNID;
+                    appointmentID = lotusUNID;
                   }
                 }
 
                 //See if we already handled this as it was just created or modified
-                if (newModifiedAppointments != null && newModifiedAppointments.Keys.Contains(appointmendID))
+                if (newModifiedAppointments != null && newModifiedAppointments.Keys.Contains(appointmentID))
                 {
-                  log.DebugFormat("Doc GUID = {0} / appointmentID = {1} was just modified, so don't perform the delete.", lotusUNID, appointmendID);
+                  log.DebugFormat("Doc GUID = {0} / appointmentID = {1} was just modified, so don't perform the delete.", lotusUNID, appointmentID);
                   doc = docCol.GetNextDocument(doc);
                   continue;
                 }
@@ -1755,8 +1755,8 @@ namespace SyviVan
                 object appointmentsDeleted = doc.GetItemValue("RescheduleStartDateTimes");
                 if (appointmentsDeleted == null)
                 {
-                  deletedAppointmentIds.Add(appointmendID);
-                  log.DebugFormat("(TROL)::Delete GUID = {0}, appointmentID = {1}", lotusUNID, appointmendID);
+                  deletedAppointmentIds.Add(appointmentID);
+                  log.DebugFormat("(TROL)::Delete GUID = {0}, appointmentID = {1}", lotusUNID, appointmentID);
                 }
                 else
                 {
@@ -1765,7 +1765,7 @@ namespace SyviVan
                   {
                     for (int i = 0; i < deletedAppts.Count; i++)
                     {
-                      string apptID = "DELETED-OCCURRENCE," + appointmendID + "," + deletedAppts[i].Ticks;
+                      string apptID = "DELETED-OCCURRENCE," + appointmentID + "," + deletedAppts[i].Ticks;
                       log.Debug("(TROL)::Delete [" + apptID + "]");
                       deletedAppointmentIds.Add(apptID);
                     }
@@ -1775,8 +1775,8 @@ namespace SyviVan
                     appointmentsDeleted = doc.GetItemValue("RepeatInstanceDates");
                     if (appointmentsDeleted == null)
                     {
-                      deletedAppointmentIds.Add(appointmendID);
-                      log.DebugFormat("(TROL)::Delete GUID = {0}, appointmentID = {1}", lotusUNID, appointmendID);
+                      deletedAppointmentIds.Add(appointmentID);
+                      log.DebugFormat("(TROL)::Delete GUID = {0}, appointmentID = {1}", lotusUNID, appointmentID);
                     }
                     else
                     {
@@ -1785,15 +1785,15 @@ namespace SyviVan
                       {
                         for (int i = 0; i < deletedAppts.Count; i++)
                         {
-                          string apptID = "DELETED-OCCURRENCE," + appointmendID + "," + deletedAppts[i].Ticks;
+                          string apptID = "DELETED-OCCURRENCE," + appointmentID + "," + deletedAppts[i].Ticks;
                           log.Debug("(TROL)::Delete [" + apptID + "]");
                           deletedAppointmentIds.Add(apptID);
                         }
                       }
                       else
                       {
-                        deletedAppointmentIds.Add(appointmendID);
-                        log.DebugFormat("(TROL)::Delete GUID = {0}, appointmentID = {1}", lotusUNID, appointmendID);
+                        deletedAppointmentIds.Add(appointmentID);
+                        log.DebugFormat("(TROL)::Delete GUID = {0}, appointmentID = {1}", lotusUNID, appointmentID);
                       }
                     }
                   }
@@ -1860,7 +1860,7 @@ namespace SyviVan
         }
 
         //See if we already have a currentOpenedDB so we don't have to re-open this DB each time
-        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LaskKnownDatabase)
+        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LastKnownDatabase)
         {
           //Need to force a re-open
           this.currentOpenedDB = null;
@@ -1868,7 +1868,7 @@ namespace SyviVan
         if (this.currentOpenedDB == null)
         {
           m_LastKnownServer = this.serverAddress;
-          m_LaskKnownDatabase = itemInfo.Path;
+          m_LastKnownDatabase = itemInfo.Path;
           log.Debug("(TROL)::Opening Lotus Notes Database: [" + serverAddress + "::" + itemInfo.Path + "]");
           this.currentOpenedDB = openDatabase(itemInfo.Path, this.serverAddress);
         }
@@ -1912,8 +1912,8 @@ namespace SyviVan
               NotesDocument doc = unIndexedDocument.GetFirstDocument();
               while (doc != null)
               {
-                string bustName = doc.GetItemValue(mapping.BusyNameColumn)[0];
-                if (!string.IsNullOrEmpty(bustName) && bustName == itemInfo.BusyName)
+                string busyName = doc.GetItemValue(mapping.BusyNameColumn)[0];
+                if (!string.IsNullOrEmpty(busyName) && busyName == itemInfo.BusyName)
                 {
                   log.DebugFormat("found unIndexed documents in this room [" + itemInfo.BusyName + "]");
                   noConflict = false;
@@ -2104,14 +2104,14 @@ namespace SyviVan
           log.Warn(errorDescription);
           return processed;
         }
-        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LaskKnownDatabase)
+        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LastKnownDatabase)
         {
           this.currentOpenedDB = null;
         }
         if (this.currentOpenedDB == null)
         {
           m_LastKnownServer = this.serverAddress;
-          m_LaskKnownDatabase = itemInfo.Path;
+          m_LastKnownDatabase = itemInfo.Path;
           log.Debug("(TROL)::Opening Lotus Notes Database: [" + serverAddress + "::" + itemInfo.Path + "]");
           currentOpenedDB = openDatabase(itemInfo.Path, this.serverAddress);
         }
@@ -2324,14 +2324,14 @@ namespace SyviVan
           log.Error(errorDescription);
           return processed;
         }
-        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LaskKnownDatabase)
+        if (this.serverAddress != m_LastKnownServer || itemInfo.Path != m_LastKnownDatabase)
         {
           this.currentOpenedDB = null;
         }
         if (this.currentOpenedDB == null)
         {
           m_LastKnownServer = this.serverAddress;
-          m_LaskKnownDatabase = itemInfo.Path;
+          m_LastKnownDatabase = itemInfo.Path;
           log.Debug("(TROL)::Opening Lotus Notes Database: [" + serverAddress + "::" + itemInfo.Path + "]");
           currentOpenedDB = openDatabase(itemInfo.Path, this.serverAddress);
         }
@@ -2604,9 +2604,9 @@ namespace SyviVan
             {
               body.AppendText(info.Details);
             }
-            object oCyrus = "";
+            object oRecipients = "";
             // Sends the memo without attaching the form; the recipient comes from SendTo.
-            mailDoc.Send(false, ref oCyrus);
+            mailDoc.Send(false, ref oRecipients);
             sent = true;
           }
         }

@@ -116,7 +116,7 @@ namespace SyviVan
         /// configured before use.
         /// </summary>
         string resourceAppointmentSearchFormula = string.Empty;
-        string mailboxAppintmentSearchFormula = string.Empty;
+        string mailboxAppointmentSearchFormula = string.Empty;
         string selectionFormula = string.Empty;
         string databaseView = string.Empty;
         string resourceApptConflictSearchFormula = string.Empty;
@@ -390,13 +390,10 @@ namespace SyviVan
             set { resourceAppointmentSearchFormula = value; }
             get { return resourceAppointmentSearchFormula; }
         }
-        /// <summary>
-        /// The property keeps the name spelled as it is. Renaming it changes the public interface.
-        /// </summary>
-        public string MailboxAppintmentSearchFormula
+        public string MailboxAppointmentSearchFormula
         {
-            set { mailboxAppintmentSearchFormula = value; }
-            get { return mailboxAppintmentSearchFormula; }
+            set { mailboxAppointmentSearchFormula = value; }
+            get { return mailboxAppointmentSearchFormula; }
         }
         public string ResourceConflictDifferentDayFormula
         {

@@ -608,12 +608,12 @@ namespace SyviVan
                 Dictionary<string, string> dictMeetings = new Dictionary<string, string>();
                 int nCountInvite = 0;
                 List<string> notesCanceledAppointmentIDs = new List<string>();
-                bool bReachedCountInvite = false;
+                bool bSupportDeletedView = false;
                 // DocumentSelectionMethod 0 selects documents by formula. Any other value uses the
                 // view path, and each path has its own deletion logic below.
                 if (this.pluginSettings.Mapping.DocumentSelectionMethod == 0)
                 {
-                    bResult = notesServer.processAppointmentsByFormula(pluginSettings.Mapping, ref noteItemInfo, ref dictInvites, out nCountInvite, ref bReachedCountInvite, ref notesCanceledAppointmentIDs, false);
+                    bResult = notesServer.processAppointmentsByFormula(pluginSettings.Mapping, ref noteItemInfo, ref dictInvites, out nCountInvite, ref bSupportDeletedView, ref notesCanceledAppointmentIDs, false);
                 }
                 else // Mapping.DocumentSelectionMethod == 1
                 {
@@ -641,10 +641,10 @@ namespace SyviVan
                     {
                         if (this.pluginSettings.Mapping.DocumentSelectionMethod == 0)
                         {
-                            //the list of noteIDs to look up here are any appts that reached count invite.  If we did not,
+                            //the list of noteIDs to look up here are any appts that the deleted reservations view returned.  If there is no such view,
                             //look for any appts that are no longer in the list but in RMS.
                             //all other appointments will be removed before this point.
-                            if (bReachedCountInvite && notesCanceledAppointmentIDs != null && notesCanceledAppointmentIDs.Count > 0)
+                            if (bSupportDeletedView && notesCanceledAppointmentIDs != null && notesCanceledAppointmentIDs.Count > 0)
                             {
                                 foreach (string notesCanceledApptID in notesCanceledAppointmentIDs)
                                 {
@@ -652,7 +652,7 @@ namespace SyviVan
                                     pluginHost.DeleteAppointment(notesCanceledApptID, rmsRoom.idRoomID);
                                 }
                             }
-                            else if ((!bReachedCountInvite))
+                            else if (!bSupportDeletedView)
                             {
                                 //return the appts from RMS known to this Room from the above start date, up to the count of invites.
                                 //we have already processed all new or modified from the lotus document.  remaining 
