@@ -71,7 +71,7 @@ namespace SyviVan
 
                 // A value of 1 means selection from a view. Any other value is treated as a
                 // formula, which matches updateMappingData writing 0 or 1.
-                if (pluginSettings.Mapping.DocumentSelectionMethod == 1)   // Seletion from view
+                if (pluginSettings.Mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_VIEW)   // Seletion from view
                 {
                     radioSelectFromView.Checked = true;
                     radioFormula.Checked = false;
@@ -192,13 +192,13 @@ namespace SyviVan
                 int ret = server.connect(txtPasswd.Text.Trim(), txtServer.Text.Trim());
                 switch (ret)
                 {
-                    case 0:
+                    case LotusNotesAPI.CONNECT_RESULT_SESSION_FAILED:
                         message = "Test Failed:  Create Lotus Notes Session Failed.\r\nPlease make sure the Lotus Notes client is installed and configured on this machine.\r\n"
                             + server.ErrorDescription;
                         lblStatus.Text = message;
                         lblStatus.ForeColor = Color.Red;
                         break;
-                    case 1:
+                    case LotusNotesAPI.CONNECT_RESULT_SUCCESS:
                         txtUserName.Text = server.CommonUserName;
                         txtAccount.Text = server.UserName;
                         txtVersion.Text = server.NotesVersion;
@@ -211,12 +211,12 @@ namespace SyviVan
                         loadDatabaseList();
                         tabDocument.Enabled = true;
                         break;
-                    case -1:
+                    case LotusNotesAPI.CONNECT_RESULT_PASSWORD_FAILED:
                         message = "Test Failed:  Lotus Notes Password Failed.\r\n" + server.ErrorDescription;
                         lblStatus.Text = message;
                         lblStatus.ForeColor = Color.Red;
                         break;
-                    case -2:
+                    case LotusNotesAPI.CONNECT_RESULT_SERVER_FAILED:
                         message = "Test Failed:  Lotus Notes Server Failed\r\nPlease make sure the Domino server name is correct.\r\n" + server.ErrorDescription;
                         lblStatus.Text = message;
                         lblStatus.ForeColor = Color.Red;
@@ -407,19 +407,19 @@ namespace SyviVan
                 if (pluginHost != null)
                 {
                     //Save settings to plugin host
-                    pluginHost.SaveSetting("DefaultServer", txtServer.Text.Trim());
+                    pluginHost.SaveSetting(PluginCommon.SERVER_ADDRESS, txtServer.Text.Trim());
                     // The final argument is passed as true only for the password.
-                    pluginHost.SaveSetting("Password", txtPasswd.Text.Trim(), true);
+                    pluginHost.SaveSetting(PluginCommon.PASSWORD, txtPasswd.Text.Trim(), true);
 
                     //Save blackout period
                     if (chkBlackout.Checked)
-                        pluginHost.SaveSetting("BlackoutEnabled", "true");
+                        pluginHost.SaveSetting(PluginCommon.BLACKOUT_ENABLED, "true");
                     else
-                        pluginHost.SaveSetting("BlackoutEnabled", "false");
+                        pluginHost.SaveSetting(PluginCommon.BLACKOUT_ENABLED, "false");
                     // Times are stored as long time strings in the current culture, so only the
                     // time of day is kept.
-                    pluginHost.SaveSetting("BlackoutStart", dtStart.Value.ToLongTimeString());
-                    pluginHost.SaveSetting("BlackoutEnd ", dtEnd.Value.ToLongTimeString());
+                    pluginHost.SaveSetting(PluginCommon.BLACKOUT_START_TIME, dtStart.Value.ToLongTimeString());
+                    pluginHost.SaveSetting(PluginCommon.BLACKOUT_END_TIME, dtEnd.Value.ToLongTimeString());
 
                     // The mapping fields are copied from the controls before the column mappings
                     // are saved, so unsaved combo or formula edits are included.
@@ -444,9 +444,9 @@ namespace SyviVan
                 // Stores 1 for view selection and 0 for formula, the values initializeForm reads
                 // back.
                 if (radioSelectFromView.Checked)
-                    pluginSettings.Mapping.DocumentSelectionMethod = 1;
+                    pluginSettings.Mapping.DocumentSelectionMethod = NotesMapping.DOCUMENT_SELECTION_METHOD_VIEW;
                 else
-                    pluginSettings.Mapping.DocumentSelectionMethod = 0;
+                    pluginSettings.Mapping.DocumentSelectionMethod = NotesMapping.DOCUMENT_SELECTION_METHOD_FORMULA;
 
                 // The combo text is stored, so a typed view name is kept even when it matches no
                 // item.

@@ -1336,7 +1336,7 @@ namespace SyviVan
           log.Debug("(ADDA)::Checking for conflicts with new appointment");
           // Selection method 0 uses the formula search; any other value uses the view and
           // full-text search, which needs the mapping's view name.
-          if (mapping.DocumentSelectionMethod == 0)
+          if (mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_FORMULA)
             conflict = checkForConflictingAppointments(itemInfo, mapping);
           else
             conflict = checkForConflictingAppointmentsForView(itemInfo, mapping);
@@ -1485,7 +1485,7 @@ namespace SyviVan
         if (!bypassConflictCheck)
         {
           log.Debug("(MODA)::Checking for conflicts with modified appointment");
-          if (mapping.DocumentSelectionMethod == 0)
+          if (mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_FORMULA)
             conflict = checkForConflictingAppointments(itemInfo, mapping);
           else
             conflict = checkForConflictingAppointmentsForView(itemInfo, mapping);

@@ -234,10 +234,10 @@ namespace SyviVan
             {
                 // Each call falls back to the given default when no value is stored under the key.
                 mapping.ApptUNIDColumn          = pluginHost.LoadSetting(APPLICATIONID_COLUMN, APPLICATIONID_COLUMN_DEFAULT);
-                mapping.AttendingColumn         = pluginHost.LoadSetting(MAPPING_ATTEND_COLUMN, "");
+                mapping.AttendingColumn         = pluginHost.LoadSetting(MAPPING_ATTEND_COLUMN, MAPPING_ATTEND_COLUMN_DEFAULT);
                 mapping.DetailsColumn           = pluginHost.LoadSetting(MAPPING_DETAIL_COLUMN, "");
-                mapping.LocationColumn          = pluginHost.LoadSetting(MAPPING_LOCATION_COLUMN, "");
-                mapping.OrganizerAddressColumn  = pluginHost.LoadSetting(MAPPING_ORGANIZER_EMAIL_COLUMN, "ReservedBy");
+                mapping.LocationColumn          = pluginHost.LoadSetting(MAPPING_LOCATION_COLUMN, MAPPING_LOCATION_COLUMN_DEFAULT);
+                mapping.OrganizerAddressColumn  = pluginHost.LoadSetting(MAPPING_ORGANIZER_EMAIL_COLUMN, MAPPING_ORGANIZER_EMAIL_COLUMN_DEFAULT);
                 mapping.OrganizerColumn         = pluginHost.LoadSetting(MAPPING_ORGANIZER_COLUMN, MAPPING_ORGANIZER_COLUMN_DEFAULT);
                 mapping.StartDateTimeColumn     = pluginHost.LoadSetting(MAPPING_STARTTIME_COLUMN, MAPPING_STARTTIME_COLUMN_DEFAULT);
                 mapping.StartDateColumn         = pluginHost.LoadSetting(MAPPING_STARTDATE_COLUMN, MAPPING_STARTDATE_COLUMN_DEFAULT);
@@ -246,7 +246,7 @@ namespace SyviVan
                 mapping.PurposeColumn           = pluginHost.LoadSetting(MAPPING_SUBJECT_COLUMN, MAPPING_SUBJECT_COLUMN_DEFAULT);
                 // Subject and purpose always share one column. Neither has its own stored key.
                 mapping.SubjectColumn           = mapping.PurposeColumn;
-                mapping.ReservedByColumn        = pluginHost.LoadSetting(MAPPING_RESERVEDBY_COLUMN, "ReservedBy");
+                mapping.ReservedByColumn        = pluginHost.LoadSetting(MAPPING_RESERVEDBY_COLUMN, MAPPING_RESERVEDBY_COLUMN_DEFAULT);
                 mapping.ReservedForColumn       = pluginHost.LoadSetting(MAPPING_RESERVEDFOR_COLUMN, MAPPING_RESERVEDFOR_COLUMN_DEFAULT);
                 mapping.ResourceFormula         = pluginHost.LoadSetting(DEFAULT_RESOURCE_FORMULA_NAME, DEFAULT_RESOURCE_FORMULA_VALUE);
 

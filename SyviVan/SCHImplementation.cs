@@ -50,7 +50,7 @@ namespace SyviVan
                 if (notesServer != null)
                 {
                     // Reads the Notes version from the registry and compares it with "0805".
-                    registered = notesServer.NotesInstalled("SOFTWARE\\Lotus\\Notes", "Version", "0805");
+                    registered = notesServer.NotesInstalled(PluginCommon.LOTUS_REGISTRY_NAME_DEFAULT, PluginCommon.LOTUS_REGISTRY_VERSION_DEFAULT, PluginCommon.LOTUS_REGISTRY_MIN_VERSION_DEFAULT);
                     if (!registered)
                     {
                         this.errorDescription = "Unable to register plugin. Please make sure Lotus Notes Client 8.5 and above is installed.";
@@ -217,7 +217,7 @@ namespace SyviVan
                     rmsAppointment.txtSCHAuxillary4 = rmsAppointment.txtSubject;
 
                     //This is an immediate meeting document.  We need to set all the other values.
-                    if (pluginSettings.Mapping.DocumentSelectionMethod == 1)
+                    if (pluginSettings.Mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_VIEW)
                     {
                         log(RMSDebugMessageType.Information, " (ADDA)::Add Appointment to RMS Server...");
                         // In this path the recurrence range is set to the booking's own start and
@@ -322,7 +322,7 @@ namespace SyviVan
                 bResult = sourceServer.modifyPostedAppointment(pluginSettings.Mapping, ref appt, false);
                 if (bResult)
                 {
-                    if (pluginSettings.Mapping.DocumentSelectionMethod == 1)
+                    if (pluginSettings.Mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_VIEW)
                     {
                         rmsAppointment.txtSCHAuxillary4 = rmsAppointment.txtSubject;
                     }
@@ -611,11 +611,11 @@ namespace SyviVan
                 bool bSupportDeletedView = false;
                 // DocumentSelectionMethod 0 selects documents by formula. Any other value uses the
                 // view path, and each path has its own deletion logic below.
-                if (this.pluginSettings.Mapping.DocumentSelectionMethod == 0)
+                if (this.pluginSettings.Mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_FORMULA)
                 {
                     bResult = notesServer.processAppointmentsByFormula(pluginSettings.Mapping, ref noteItemInfo, ref dictInvites, out nCountInvite, ref bSupportDeletedView, ref notesCanceledAppointmentIDs, false);
                 }
-                else // Mapping.DocumentSelectionMethod == 1
+                else // Mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_VIEW
                 {
                     bResult = notesServer.processAppointmentsByView(pluginSettings.Mapping, ref noteItemInfo, ref dictInvites, ref dictMeetings, false);
                 }
@@ -639,7 +639,7 @@ namespace SyviVan
 
                     if (bResult)
                     {
-                        if (this.pluginSettings.Mapping.DocumentSelectionMethod == 0)
+                        if (this.pluginSettings.Mapping.DocumentSelectionMethod == NotesMapping.DOCUMENT_SELECTION_METHOD_FORMULA)
                         {
                             //the list of noteIDs to look up here are any appts that the deleted reservations view returned.  If there is no such view,
                             //look for any appts that are no longer in the list but in RMS.
