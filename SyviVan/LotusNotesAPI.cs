@@ -1083,8 +1083,7 @@ namespace SyviVan
         NotesDatabase database = session.GetDatabase(server, path, false);
         if (database != null)
         {
-          object varViews = database.Views;
-          Array views = (Array)varViews;
+          Array views = (Array)database.Views;
           if (views != null && views.Length > 0)
           {
             viewList = new List<NotesItemInfo>();
@@ -1151,8 +1150,7 @@ namespace SyviVan
                 if (oneEntry != null)
                 {
                   NotesDocument doc = oneEntry.Document;
-                  object oItems = doc.Items;
-                  System.Array aItems = (System.Array)oItems;
+                  System.Array aItems = (System.Array)doc.Items;
                   for (int j = 0; j < aItems.Length; j++)
                   {
                     NotesItem item = (NotesItem)aItems.GetValue(j);
@@ -1173,8 +1171,7 @@ namespace SyviVan
               NotesDocument doc = documentCol.GetLastDocument();
               if (doc != null)
               {
-                object oItems = doc.Items;
-                System.Array aItems = (System.Array)oItems;
+                System.Array aItems = (System.Array)doc.Items;
                 for (int j = 0; j < aItems.Length; j++)
                 {
                   NotesItem item = (NotesItem)aItems.GetValue(j);
@@ -1600,7 +1597,6 @@ namespace SyviVan
           return processed;
         }
         DateTime syncStart = itemInfo.SyncStart;
-        string syncStartString = string.Empty;
         // Falls back to the general date-time pattern "G" when the mapping gives neither a format
         // nor a specifier.
         String dateTimeFormat = "G";
@@ -1608,9 +1604,8 @@ namespace SyviVan
           dateTimeFormat = mapping.DateTimeFormat;
         else if (!string.IsNullOrEmpty(mapping.DateTimeSpecifier))
           dateTimeFormat = mapping.DateTimeSpecifier;
-        syncStartString = syncStart.ToString(dateTimeFormat);
-        string lastModifiedString = string.Empty;
-        lastModifiedString = itemInfo.LastModified.ToString(dateTimeFormat);
+        string syncStartString = syncStart.ToString(dateTimeFormat);
+        string lastModifiedString = itemInfo.LastModified.ToString(dateTimeFormat);
 
         //Extract Information from NotesMapping
         string dateFormattedFormula = mapping.ResourceAppointmentSearchFormula;
@@ -1981,7 +1976,6 @@ namespace SyviVan
           {
             log.DebugFormat("(TROL)::Attempting to limit collection further by last troll date/time {0}", itemInfo.LastModified);
             NotesDocument doc = documentCol.GetFirstDocument();
-            List<AppointmentShallow> apptsList = new List<AppointmentShallow>();
             int i = 0;
             bool noConflict = true;
             while (doc != null && noConflict != false)
@@ -2139,13 +2133,12 @@ namespace SyviVan
           selectionFormula = selectionFormula.Replace("%%ResourceName%%", itemInfo.Name);
           selectionFormula = selectionFormula.Replace("%%Site%%", itemInfo.Site);
           
-          string syncStartString = string.Empty;
           string dateFormat = "d";
           if (!string.IsNullOrEmpty(mapping.DateFormat))
             dateFormat = mapping.DateFormat;
           else if (!string.IsNullOrEmpty(mapping.DateSpecifier))
             dateFormat = mapping.DateSpecifier;
-          syncStartString = itemInfo.SyncStart.AddDays(-1).ToString(dateFormat);
+          string syncStartString = itemInfo.SyncStart.AddDays(-1).ToString(dateFormat);
           selectionFormula = selectionFormula.Replace("%%SyncStart%%", syncStartString);
           selectionFormula = selectionFormula.Replace("%%SyncStartFormula%%", " AND FIELD " + mapping.EndDateColumn + " > " + syncStartString);
           log.Debug("(TROL)::View Search Formula: [" + selectionFormula + "]");
@@ -2156,13 +2149,12 @@ namespace SyviVan
             //Process on a single document level
             NotesViewEntryCollection dbDocs = view.AllEntries;
             NotesViewEntry docEntry = dbDocs.GetFirstEntry();
-            List<AppointmentShallow> apptsList = new List<AppointmentShallow>();
             int i = 0;
             while (docEntry != null)
             {
               if (docEntry.Document != null)
               {
-                NotesDocument doc = (NotesDocument)docEntry.Document;
+                NotesDocument doc = docEntry.Document;
                 if (!itemInfo.Trolled || doc.LastModified >= itemInfo.LastModified)
                 {
                   AppointmentShallow appt = new AppointmentShallow(doc, mapping, true);
@@ -2470,25 +2462,19 @@ namespace SyviVan
           dateTimes = new List<DateTime>();
 
           Array dt = obj as System.Array;
-          System.DateTime dt_date;
           if (null != dt)     // is array
           {
             foreach (Object o in dt)
             {
               if (null != o && o is System.DateTime)
               {
-                dt_date = (System.DateTime)o;
-                dt_date = dt_date.ToUniversalTime();
-                dateTimes.Add(dt_date);
+                dateTimes.Add(((System.DateTime)o).ToUniversalTime());
               }
             }
           }
           else
           {
-            System.DateTime date = (System.DateTime)obj;
-            dateTimes = new List<DateTime>();
-            date = date.ToUniversalTime();
-            dateTimes.Add(date);
+            dateTimes.Add(((System.DateTime)obj).ToUniversalTime());
           }
           if (null != dateTimes)
           {

@@ -259,7 +259,7 @@ namespace SyviVan
 
             try
             {
-                AboutPluginForm aboutform = new AboutPluginForm((ISCHPlugin) this);
+                AboutPluginForm aboutform = new AboutPluginForm(this);
                 aboutform.ShowDialog();
 
                 return;
