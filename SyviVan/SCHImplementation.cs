@@ -511,7 +511,7 @@ namespace SyviVan
         }
 
 
-        private void getAppointmentIDsByRoom(DateTime startDate, DateTime endDate, int roomID, ref List<string> xAppointmentIDs)
+        private void getAppointmentIDsByRoom(DateTime startDate, DateTime endDate, int roomID, ref List<string> appointmentIDs)
         {
             log(RMSDebugMessageType.Information, string.Format("(TROL)::getAppointmentIDsByRoom {0} from RMS Server", roomID), 9);
             
@@ -536,7 +536,7 @@ namespace SyviVan
                     // write the Notes GUID there.
                     object idSCHAppointmentID = this.getPropertyFromObject(appt, "txtSCHAuxillary1");
                     //so the appt is there.  Pull out any and all modifications from the RMS server.
-                    xAppointmentIDs.Add(idSCHAppointmentID.ToString());
+                    appointmentIDs.Add(idSCHAppointmentID.ToString());
                 }
             }
             catch (Exception ex)
